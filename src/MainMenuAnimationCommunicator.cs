@@ -5,7 +5,7 @@ using System.Collections.Generic;
  * Passes animation events and menu button presses on to the main menu manager
  * </summary>
  */
-public class MainMenuAnimationCommunicator : ScriptableObject {
+public class MainMenuAnimationCommunicator : MonoBehaviour {
 
     /** <value> Reference to the menu items that need to be flipped</value>*/
     public GameObject menuMain;

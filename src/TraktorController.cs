@@ -375,12 +375,13 @@ public class TraktorController : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears braking and drag after the delay but leaves the back wheel motor enabled.
+    /// Clears braking and drag after the delay and turns the back wheel motor off.
     /// </summary>
     IEnumerator ReleaseTraktorFromFullstop(float duration)
     {
         yield return new WaitForSeconds(duration);
         Breaking = false;
+        WheelJointBack.useMotor = false;
         RigidbodyWheelBack.angularDrag = 0;
         RigidbodyWheelFront.angularDrag = 0;
     }
