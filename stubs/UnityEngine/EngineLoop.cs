@@ -54,7 +54,7 @@ namespace UnityEngine
                 {
                     routines.Remove(routine);
                 }
-                else if (Time.now >= routine.WakeTime - 0.0001)
+                else if (Time.Reached(routine.WakeTime))
                 {
                     Resume(routine);
                 }
@@ -132,6 +132,9 @@ namespace UnityEngine
         public static float time => (float)now;
 
         public static float deltaTime => 0.02f;
+
+        /// <summary>Whether the moment has come, allowing for the rounding of the summed frame times.</summary>
+        internal static bool Reached(double moment) => now >= moment - 0.0001;
     }
 
     public class WaitForSeconds

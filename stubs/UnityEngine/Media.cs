@@ -62,7 +62,7 @@ namespace UnityEngine
 
         internal void EndClip()
         {
-            if (playing != null && Time.now >= endTime - 0.0001)
+            if (playing != null && Time.Reached(endTime))
             {
                 string endEvent = clips[playing].endEvent;
                 playing = null;
