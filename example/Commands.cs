@@ -41,8 +41,10 @@ public static class Commands
                     }
                     break;
                 case "hit":
+                    Collide(words[1], "OnCollisionEnter2D", words[2], float.Parse(words[3]));
+                    break;
                 case "stay":
-                    Collide(words[1], words[0] == "hit" ? "OnCollisionEnter2D" : "OnCollisionStay2D", words[2], words[0] == "hit" ? float.Parse(words[3]) : 0);
+                    Collide(words[1], "OnCollisionStay2D", words[2], 0);
                     break;
                 case "enter":
                     Collider(words[1]).SendMessage("OnTriggerEnter2D", Find(words[2]).GetComponent<Collider2D>());

@@ -13,6 +13,7 @@ using UnityEngine.UI;
 public static class Scenes
 {
     private static readonly string[] brands = { "case", "claas", "fendt", "mf", "nh", "steyr", "valtra", "jd", "lindner" };
+    private static readonly string[] wheelSets = { "fendt_", "jd_", "nh_" };
 
     public static void Register()
     {
@@ -183,8 +184,8 @@ public static class Scenes
         traktor.traktorInsideLevel = insideLevel;
         traktor.levelContainsTrailer = trailer;
         traktor.traktorBodyTextures = brands.Select(brand => new Sprite("traktor_" + brand)).ToList();
-        traktor.traktorWheelFrontTextures = new[] { "fendt_", "jd_", "nh_" }.Select(set => new Sprite(set + "front")).ToList();
-        traktor.traktorWheelBackTextures = new[] { "fendt_", "jd_", "nh_" }.Select(set => new Sprite(set + "back")).ToList();
+        traktor.traktorWheelFrontTextures = wheelSets.Select(set => new Sprite(set + "front")).ToList();
+        traktor.traktorWheelBackTextures = wheelSets.Select(set => new Sprite(set + "back")).ToList();
 
         GameObject body = Make("body", root);
         body.layer = LayerMask.NameToLayer("Traktor");

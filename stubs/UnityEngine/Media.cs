@@ -88,7 +88,7 @@ namespace UnityEngine
 
         public AudioClip clip;
 
-        public bool isPlaying => Time.now < endTime;
+        public bool isPlaying => !Time.Reached(endTime);
 
         public void Play()
         {
