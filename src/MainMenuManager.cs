@@ -30,21 +30,25 @@ public class MainMenuManager : MonoBehaviour
 
     void Awake()
     {
-        // Each new instance replaces the static reference, so the last one to Awake is the one
-        // others reach.
-        Instance = this;
+        // The first manager stays through scene loads; a later one leaves the reference to it.
+        if (Instance == null)
+        {
+            Instance = this;
+        }
     }
 
 	/** <summary>Sets the animator reference and playes the intro animation</summary> */
     void Start()
     {
-        // Instance was set in Awake, so this block acts on this same object and the intro is
-        // played twice.
-        if (Instance != null)
+        // A manager kept from an earlier load of the menu takes this scene's references and plays
+        // the intro, and this duplicate is destroyed.
+        if (Instance != this)
         {
             Instance.MainMenuAnimator = MainMenuAnimator;
             Instance.MainMenuCommunicator = MainMenuCommunicator;
             Instance.PlayIntroAnimation();
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
         PlayIntroAnimation();

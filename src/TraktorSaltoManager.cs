@@ -31,10 +31,10 @@ public class TraktorSaltoManager : MonoBehaviour
 			if (Mathf.Abs(leftStandingPositionDegree - transform.eulerAngles.z) > 270 && !collisionDetected) {
 				SaltoDone();
 			}
-			// Each return to upright clears the collision flag for the next flip.
-			collisionDetected = false;
 		} else if (isInsideStandingPosition && !currentlyInsideStandingPosition) {
 			leftStandingPositionDegree = transform.eulerAngles.z;
+			// Leaving upright clears the collision flag, so only a collision during the flip counts.
+			collisionDetected = false;
 		}
         
 		isInsideStandingPosition = currentlyInsideStandingPosition;

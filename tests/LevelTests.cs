@@ -157,6 +157,9 @@ public class LevelTests : GameTest
         Run("turn body 30", "step 1", "turn body 350", "step 1");
         Assert.Equal(600, traktor.CurrentScore);
         Assert.Single(Find("body").transform.Cast<Transform>(), child => child.name == "salto_sign(Clone)");
+
+        Run("hit body ground 1", "turn body 30", "step 1", "turn body 350", "step 1");
+        Assert.Equal(900, traktor.CurrentScore);
     }
 
     [Fact]
