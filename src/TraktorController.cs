@@ -233,8 +233,7 @@ public class TraktorController : MonoBehaviour
         {
             // Tilt is clamped to 0.33 and scaled by 3, so the full turn rate is reached at about a
             // third of a g.
-            float newY = Mathf.Clamp(Input.acceleration.x, -0.33f, 0.33f) * 3;
-            inputaccX = newY;
+            inputaccX = Mathf.Clamp(Input.acceleration.x, -0.33f, 0.33f) * 3;
             
             // The Android multiplier is applied on every platform; the iOS one is not used here.
             inputaccX = inputaccX * gyroMultiplierXAndroid * RotationSpeed;
