@@ -267,10 +267,9 @@ public class TraktorController : MonoBehaviour
         if (MainMenuManager.TraktorSelected == TraktorBrand.NONE)
         {
             // The upper bound is exclusive, so the random pick is 1 to 8 and never LINDNER.
-            var brandId = Random.Range(1, 9);
+            traktorBrand = (TraktorBrand)Random.Range(1, 9);
             // The random pick is written back so later calls keep the same brand.
-            MainMenuManager.TraktorSelected = (TraktorBrand)brandId;
-            traktorBrand = (TraktorBrand)brandId;
+            MainMenuManager.TraktorSelected = traktorBrand;
         } else
         {
             traktorBrand = MainMenuManager.TraktorSelected;
