@@ -53,7 +53,7 @@ public class TraktorSaltoManager : MonoBehaviour
         }
         saltoSignInstance = Instantiate(saltoSignPrefab);
         saltoSignInstance.transform.parent = transform;
-        saltoSignInstance.transform.localPosition = new Vector3(0, 0, 0);
+        saltoSignInstance.transform.localPosition = Vector3.zero;
         RaceHandler.Instance.AddSaltoToTraktor(saltoPoints);
         if (SoundManager.Instance != null)
         {
